@@ -1,0 +1,17 @@
+using UnityEngine;
+public class ContenSize : MonoBehaviour {
+	public GameObject _Core;
+
+	// Use this for initialization
+	void Start () {
+	
+		GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, _Core.GetComponent<Cam> ()._ObjectData.Count * 55);
+
+		GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
