@@ -16,10 +16,24 @@ public static class Program {
 			Engine.Step (0.1f);
 			if (_Radar != _Cam._RadarText.GetComponent<Text> ().text)
 				Console.WriteLine ("radar: " + (_Radar = _Cam._RadarText.GetComponent<Text> ().text));
-			if (!spawned && _Cam._isSpawn)
-				Console.WriteLine ($"object at {Object ().transform.position}: {Object ()._Pic.GetComponent<SpriteRenderer> ().sprite.name}");
+			if (spawned != _Cam._isSpawn)
+				Console.WriteLine (spawned ? "the object goes away" : $"object at {Object ().transform.position}: {Object ()._Pic.GetComponent<SpriteRenderer> ().sprite.name}");
 		}
 		return t;
+	}
+
+	public static CatchObject Spawn () {
+		Play (20, () => _Cam._isSpawn);
+		return Object ();
+	}
+
+	public static Cam._Object Catch () {
+		int id = Spawn ()._Id;
+		while (Object () != null) {
+			Tap ();
+			Throw (true);
+		}
+		return _Cam._ObjectData[id];
 	}
 
 	public static Cam Start () {
@@ -58,18 +72,21 @@ public static class Program {
 	static void Main () {
 		Start ();
 		Console.WriteLine ($"camera: {_Cam.transform.localScale}, playing: {_Cam.mCam.isPlaying}, gallery: {GameObject.Find ("Content").GetComponent<RectTransform> ().sizeDelta}");
+		Console.WriteLine ("pause for 5 s, then resume");
+		_Cam._Pause ();
+		Play (5);
+		_Cam._UnPause ();
 		Play (20, () => GameObject.Find ("Word") != null);
 		Console.WriteLine ("floating word: " + GameObject.Find ("Word").GetComponent<TextMesh> ().text);
-		for (int i = 0; i < 3; i++) {
-			Tap ();
-			Throw (true);
-		}
+		Catch ();
 		Play (2.1f);
 		Console.WriteLine ($"info panel: {_Cam._ObjectInfoName.GetComponent<Text> ().text}, {_Cam._ObjectInfoDes.GetComponent<Text> ().text}");
 		Console.WriteLine (Collection ());
 		_Cam._CloseInfo ();
 		Console.WriteLine ("panel closed");
-		Play (20, () => _Cam._isSpawn);
+		Spawn ();
+		Play (21);
+		Spawn ();
 		while (_Cam._BallCounter > 0) {
 			Tap ();
 			Throw (false);

@@ -34,7 +34,7 @@ public static class Scene {
 		cam._ThrowingSize = new Vector3 (2, 2, 2);
 		cam._ThrowPower = 0.01f;
 		foreach (string name in new [] { "Fox", "Owl", "Frog" })
-			cam._ObjectData.Add (new Cam._Object { _Name = name, _pic = new Sprite { name = name }, _ObjectInfo = "A " + name });
+			cam._ObjectData.Add (new Cam._Object { _Name = name, _pic = new Sprite { name = name }, _ObjectInfo = "A wild " + name });
 		foreach (string name in new [] { "beep", "info", "click", "hand", "catch", "found" })
 			cam._SoundPack.Add (new Cam._Sound { MySound = new AudioClip { name = name } });
 

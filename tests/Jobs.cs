@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Program;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
@@ -14,24 +15,10 @@ public class Jobs {
 	public Jobs () {
 		Console.SetOut (_Heard);
 		PlayerPrefs.DeleteAll ();
-		_Cam = Program.Start ();
+		_Cam = Start ();
 	}
 
 	string Radar () => _Cam._RadarText.GetComponent<Text> ().text;
-
-	CatchObject Spawn () {
-		Program.Play (20, () => _Cam._isSpawn);
-		return Program.Object ();
-	}
-
-	Cam._Object Catch () {
-		int id = Spawn ()._Id;
-		while (Program.Object () != null) {
-			Program.Tap ();
-			Program.Throw (true);
-		}
-		return _Cam._ObjectData[id];
-	}
 
 	[Fact]
 	public void CameraView () {
@@ -49,19 +36,19 @@ public class Jobs {
 
 	[Fact]
 	public void PauseAndResume () {
-		Program.Play (1.5f);
+		Play (1.5f);
 		_Cam._Pause ();
-		Program.Play (10);
+		Play (10);
 		Assert.Equal ("Searching...", Radar ());
 		_Cam._UnPause ();
-		Program.Play (0.6f);
+		Play (0.6f);
 		Assert.Equal ("Near", Radar ());
 	}
 
 	[Fact]
 	public void ObjectLife () {
 		Spawn ();
-		Program.Play (20.2f);
+		Play (20.2f);
 		Assert.Null (Program.Object ());
 		Assert.Equal ("Searching...", Radar ());
 	}
@@ -69,38 +56,38 @@ public class Jobs {
 	[Fact]
 	public void FloatingWords () {
 		float x = Spawn ().transform.position.x;
-		Assert.InRange (Program.Play (5, () => GameObject.Find ("Word") != null), 2, 4.1f);
+		Assert.InRange (Play (5, () => GameObject.Find ("Word") != null), 2, 4.1f);
 		TextMesh word = GameObject.Find ("Word").GetComponent<TextMesh> ();
 		Assert.Contains (word.text, _Cam._ObjectText);
 		Assert.Equal (40, word.fontSize);
-		Program.Play (0.9f);
+		Play (0.9f);
 		Assert.True (word.transform.position.x > x);
-		Program.Play (0.8f);
+		Play (0.8f);
 		Assert.Null (GameObject.Find ("Word"));
 	}
 
 	[Fact]
 	public void TapWithAndWithoutBalls () {
 		Spawn ();
-		Program.Tap ();
+		Tap ();
 		Assert.True (_Cam._Hand.activeSelf);
 		Assert.Contains ("sound: hand", _Heard.ToString ());
 		_Cam._BallCounter = 0;
-		Program.Tap ();
+		Tap ();
 		Assert.True (_Cam._NoBallPopUp.activeSelf);
-		Program.Play (21);
+		Play (21);
 		Assert.NotNull (Program.Object ());
 	}
 
 	[Fact]
 	public void ThrowAndMiss () {
 		Spawn ();
-		Program.Tap ();
-		Assert.False (Program.Throw (false));
+		Tap ();
+		Assert.False (Throw (false));
 		Assert.False (_Cam._Hand.activeSelf);
 		GameObject ball = _Cam._Hand.GetComponentInChildren<Throwing> ().gameObject;
 		Assert.Equal (Vector3.zero, ball.transform.position);
-		Program.Tap ();
+		Tap ();
 		ball.SendMessage ("OnMouseUp");
 		ball.SendMessage ("OnMouseUp");
 		Assert.Equal (3, PlayerPrefs.GetInt ("BallCounter", 5));
@@ -109,8 +96,8 @@ public class Jobs {
 	[Fact]
 	public void HitAndCatch () {
 		Spawn ();
-		Program.Tap ();
-		Assert.True (Program.Throw (true));
+		Tap ();
+		Assert.True (Throw (true));
 		Assert.False (_Cam._Hand.activeSelf);
 		Assert.NotNull (GameObject.Find ("HitEffect"));
 		Catch ();
@@ -118,14 +105,14 @@ public class Jobs {
 		Assert.NotNull (GameObject.Find ("CatchEffect"));
 		Assert.Contains ("catch", _Heard.ToString ());
 		Assert.Same (_Cam._Throwing, GameObject.Find ("AfterThrow").GetComponentInChildren<SpriteRenderer> ().sprite);
-		Program.Play (4.1f);
+		Play (4.1f);
 		Assert.Null (GameObject.Find ("AfterThrow"));
 	}
 
 	[Fact]
 	public void InfoPanel () {
 		Cam._Object caught = Catch ();
-		Assert.InRange (Program.Play (3, () => _Cam._ObjectInfo.activeSelf), 1.9f, 2.2f);
+		Assert.InRange (Play (3, () => _Cam._ObjectInfo.activeSelf), 1.9f, 2.2f);
 		Assert.Equal (caught._ObjectInfo, _Cam._ObjectInfoDes.GetComponent<Text> ().text);
 		Assert.Contains ("info", _Heard.ToString ());
 		_Cam._CloseInfo ();
@@ -136,9 +123,9 @@ public class Jobs {
 	[Fact]
 	public void CollectionAfterRestart () {
 		string caught = Catch ()._Name + " (white)";
-		for (int restart = 0; restart < 2; restart++, Program.Start ()) {
-			Assert.Contains (caught, Program.Collection ());
-			Assert.Equal (3, Program.Collection ().Split ("??? (black)").Length);
+		for (int restart = 0; restart < 2; restart++, Start ()) {
+			Assert.Contains (caught, Collection ());
+			Assert.Equal (3, Collection ().Split ("??? (black)").Length);
 		}
 	}
 
