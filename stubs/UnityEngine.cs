@@ -174,7 +174,6 @@ namespace UnityEngine {
 			_All.Clear ();
 			_Invokes.Clear ();
 			_Destroys.Clear ();
-			_Started.Clear ();
 		}
 
 		static List<T> _Live<T> () => _All.Where (g => g._InScene).SelectMany (g => g._Components.OfType<T> ()).ToList ();

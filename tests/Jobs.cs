@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using Xunit;
 using static Program;
 
-[assembly: CollectionBehavior (DisableTestParallelization = true)]
-
 // A test a job of shared/JOBS.md.
 public class Jobs {
 	Cam _Cam;
@@ -127,6 +125,8 @@ public class Jobs {
 			Assert.Contains (caught, Collection ());
 			Assert.Equal (3, Collection ().Split ("??? (black)").Length);
 		}
+		PlayerPrefs.SetString ("UnlockData", "1");
+		Assert.Equal (1, Start ()._ObjectData[0]._unlock);
 	}
 
 	[Fact]

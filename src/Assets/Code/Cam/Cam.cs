@@ -179,6 +179,7 @@ public class Cam : MonoBehaviour {
 
 		_BallCounter = PlayerPrefs.GetInt ("BallCounter", 5);
 		_UnlockData = PlayerPrefsX.GetIntArray ("UnlockData",0,_ObjectData.Count);
+		System.Array.Resize (ref _UnlockData, System.Math.Max (_UnlockData.Length, _ObjectData.Count));
 		_UpdateData ();
 	}
 	public void _UpdateData (){
