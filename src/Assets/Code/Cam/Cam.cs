@@ -197,7 +197,7 @@ public class Cam : MonoBehaviour {
 
 		// Create
 		for (int i = 0; i <= _ObjectData.Count-1; i++){
-			GameObject Coll = Instantiate (_CollectionObject, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject Coll = Instantiate (_CollectionObject, Vector3.zero, Quaternion.identity);
 			Coll.transform.parent = _Collection.transform;
 			Coll.GetComponent<Image> ().sprite = _ObjectData [i]._pic;
 			Coll.transform.localScale = new Vector3 (1f, 1f, 1f);
@@ -295,7 +295,7 @@ public class Cam : MonoBehaviour {
 
 	public void _CreateObject(){
 		int _int = Random.Range (0, _ObjectData.Count);
-		GameObject _Object = Instantiate (_PrefabObject, _Grid [Random.Range (0, _Grid.Length)].transform.position, Quaternion.identity) as GameObject;
+		GameObject _Object = Instantiate (_PrefabObject, _Grid [Random.Range (0, _Grid.Length)].transform.position, Quaternion.identity);
 		_Object.transform.parent = _Player.transform;
 		_Object.GetComponent<CatchObject> ()._Pic.GetComponent<SpriteRenderer> ().sprite = _ObjectData [_int]._pic;
 		_Object.GetComponent<CatchObject> ()._TimeLife = _ObjectLifeTime;

@@ -42,7 +42,7 @@ public class CatchObject : MonoBehaviour {
 		_RandomText += Time.deltaTime;
 
 		if (_RandomText >= Random.Range (_Core.GetComponent<Cam> ()._ObjectTextRate-1, _Core.GetComponent<Cam> ()._ObjectTextRate+1)) {
-			GameObject _3DtextInst = Instantiate (_3DText, transform.position + new Vector3 (0, 0.7f, 0), Quaternion.identity) as GameObject;
+			GameObject _3DtextInst = Instantiate (_3DText, transform.position + new Vector3 (0, 0.7f, 0), Quaternion.identity);
 			_3DtextInst.GetComponent<TextMesh> ().text = _Core.GetComponent<Cam> ()._ObjectText [Random.Range (0, _Core.GetComponent<Cam> ()._ObjectText.Length)];
 			_3DtextInst.GetComponent<TextMesh> ().fontSize = (int)_Core.GetComponent<Cam> ()._ObjectTextSize;
 			_RandomText = 0;
@@ -60,8 +60,8 @@ public class CatchObject : MonoBehaviour {
 				_Core.GetComponent<Cam> ()._UpdateData ();
 
 				Instantiate (_Core.GetComponent<Cam> ()._Effect [0], transform.position, transform.rotation);
-				GameObject _HitBallEffect = Instantiate (_Core.GetComponent<Cam> ()._Effect [1], transform.position, transform.rotation) as GameObject;
-				GameObject _AfterHitBall = Instantiate (_Core.GetComponent<Cam> ()._ThrowObject, transform.position, Quaternion.identity) as GameObject;
+				GameObject _HitBallEffect = Instantiate (_Core.GetComponent<Cam> ()._Effect [1], transform.position, transform.rotation);
+				GameObject _AfterHitBall = Instantiate (_Core.GetComponent<Cam> ()._ThrowObject, transform.position, Quaternion.identity);
 				_AfterHitBall.transform.localScale = _Core.GetComponent<Cam> ()._ThrowingSize;
 				_AfterHitBall.GetComponentInChildren<SpriteRenderer> ().sprite = _Core.GetComponent<Cam> ()._Throwing;
 
