@@ -294,12 +294,12 @@ public class Cam : MonoBehaviour {
 
 
 	public void _CreateObject(){
-		int _int = Random.Range (0, _ObjectData.Count);
+		int _Id = Random.Range (0, _ObjectData.Count);
 		GameObject _Object = Instantiate (_PrefabObject, _Grid [Random.Range (0, _Grid.Length)].transform.position, Quaternion.identity);
 		_Object.transform.parent = _Player.transform;
-		_Object.GetComponent<CatchObject> ()._Pic.GetComponent<SpriteRenderer> ().sprite = _ObjectData [_int]._pic;
+		_Object.GetComponent<CatchObject> ()._Pic.GetComponent<SpriteRenderer> ().sprite = _ObjectData [_Id]._pic;
 		_Object.GetComponent<CatchObject> ()._TimeLife = _ObjectLifeTime;
-		_Object.GetComponent<CatchObject> ()._Id = _int;
+		_Object.GetComponent<CatchObject> ()._Id = _Id;
 	}
 
 	public void _Addinfo (){
