@@ -12,6 +12,7 @@ namespace UnityEngine {
 	public record struct Vector2 (float x, float y);
 	public record struct Vector3 (float x, float y, float z) {
 		public static Vector3 zero => new ();
+		public static Vector3 one => new (1, 1, 1);
 		public static Vector3 right => new (1, 0, 0);
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new (a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => a + b * -1;

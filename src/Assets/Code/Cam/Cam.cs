@@ -200,7 +200,7 @@ public class Cam : MonoBehaviour {
 			GameObject Coll = Instantiate (_CollectionObject, Vector3.zero, Quaternion.identity);
 			Coll.transform.parent = _Collection.transform;
 			Coll.GetComponent<Image> ().sprite = _ObjectData [i]._pic;
-			Coll.transform.localScale = new Vector3 (1f, 1f, 1f);
+			Coll.transform.localScale = Vector3.one;
 
 			if (_ObjectData[i]._unlock != 1){
 				Coll.GetComponent<Image>().color = Color.black;

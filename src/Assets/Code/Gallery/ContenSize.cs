@@ -7,7 +7,7 @@ public class ContenSize : MonoBehaviour {
 	
 		GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, _Core.GetComponent<Cam> ()._ObjectData.Count * 55);
 
-		GetComponent<RectTransform> ().transform.position = new Vector3 (0, 0, 0);
+		GetComponent<RectTransform> ().transform.position = Vector3.zero;
 	}
 	
 	// Update is called once per frame
