@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Xunit;
 using static Program;
 
-// A test a job of shared/JOBS.md.
 public class Jobs {
 	Cam _Cam;
 	StringWriter _Heard = new ();
